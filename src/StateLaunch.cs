@@ -42,6 +42,7 @@ namespace GalreZo
             AudioHandler.PlayBGM(Assets.bgmGame);
 
             mPresses = 0;
+            mPower = 0;
             mCurrent = 0;
             // The Intro timer also drives the help-text fade via sin, so its start value fixes how
             // long the tutorial text stays visible.

@@ -136,9 +136,13 @@ namespace GalreZo
                 shootinDelay = shootinDelayMax[tWeplevel];
                 int choice = MHelp.GenerateRandomNumber(2, -1);
                 SoundEffect choiceSFX = choice == 0 ? Assets.sfxShot1 : Assets.sfxShot2;
-                SoundEffectInstance instance = choiceSFX.CreateInstance();
-                instance.Volume = 0.25f;
-                instance.Play();
+                // Played past AudioHandler for its own volume, so the mute setting is checked here.
+                if (!Config.mMuted)
+                {
+                    SoundEffectInstance instance = choiceSFX.CreateInstance();
+                    instance.Volume = 0.25f;
+                    instance.Play();
+                }
                 switch (tWeplevel)
                 {
                     case 3:

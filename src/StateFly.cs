@@ -364,10 +364,13 @@ namespace GalreZo
                                 mPlayer.mEmitter.SpawnMuch(3, mEnemies[i].mPosition);
 
                                 // A new instance per hit lets hits overlap and plays them at half
-                                // volume.
-                                SoundEffectInstance newSfx = Assets.sfxHit.CreateInstance();
-                                newSfx.Volume = 0.5f;
-                                newSfx.Play();
+                                // volume, unless the game is muted.
+                                if (!Config.mMuted)
+                                {
+                                    SoundEffectInstance newSfx = Assets.sfxHit.CreateInstance();
+                                    newSfx.Volume = 0.5f;
+                                    newSfx.Play();
+                                }
 
                                 if (mEnemies[i].mHP <= 0.0f)
                                 {

@@ -18,9 +18,7 @@ namespace GalreZo
             direction = degree;
             mTurn = turn;
             mSpeed = speed;
-            mDirection = MHelp.DegreeToVector2(direction);
-            // The sprites point up, which is heading 90.
-            rotation = MHelp.Radians(direction - 90);
+            SetHeading();
 
             mHP = 1;
             tDmgBullet = damage;
@@ -65,8 +63,7 @@ namespace GalreZo
             if (mTurn != 0)
             {
                 direction += MHelp.Degrees(mTurn * deltaTime);
-                mDirection = MHelp.DegreeToVector2(direction);
-                rotation = MHelp.Radians(direction - 90);
+                SetHeading();
             }
             mPosition += mDirection * mSpeed * deltaTime;
 
@@ -75,6 +72,13 @@ namespace GalreZo
             {
                 SetDead();
             }
+        }
+
+        private void SetHeading()
+        {
+            mDirection = MHelp.DegreeToVector2(direction);
+            // The sprites point up, which is heading 90.
+            rotation = MHelp.Radians(direction - 90);
         }
 
         private void SetHitboxPosition()

@@ -60,8 +60,8 @@ namespace GalreZo
             // Backspace is handled before letters, so deleting the third letter and typing a new
             // one can both happen in one frame.
             if (mName.Length > 0 && InputHandler.KeyClicked(Keys.Back)) mName = mName.Remove(mName.Length - 1);
-            // The length limit is checked once, so several letters clicked in the same frame can
-            // push the name past three characters.
+            // The length limit is checked once per frame, so letters clicked in the same frame
+            // past the third are cut off below.
             if (mName.Length < 3)
             {
                 if (InputHandler.KeyClicked(Keys.A)) mName += "A";
@@ -90,6 +90,7 @@ namespace GalreZo
                 if (InputHandler.KeyClicked(Keys.X)) mName += ("X");
                 if (InputHandler.KeyClicked(Keys.Y)) mName += ("Y");
                 if (InputHandler.KeyClicked(Keys.Z)) mName += ("Z");
+                if (mName.Length > 3) mName = mName.Substring(0, 3);
             }
         }
     }

@@ -138,11 +138,7 @@ namespace GalreZo
                 SoundEffect choiceSFX = choice == 0 ? Assets.sfxShot1 : Assets.sfxShot2;
                 // Played past AudioHandler for its own volume, so the mute setting is checked here.
                 if (!Config.mMuted)
-                {
-                    SoundEffectInstance instance = choiceSFX.CreateInstance();
-                    instance.Volume = 0.25f;
-                    instance.Play();
-                }
+                    choiceSFX.Play(0.25f, 0f, 0f);
                 switch (tWeplevel)
                 {
                     case 3:

@@ -255,8 +255,8 @@ namespace GalreZo
                         // Handle individual object
                         mItems[i].Update(deltaTime);
 
-                        // Collide with player
-                        if (mItems[i].hitbox.Intersects(mPlayer.hitbox))
+                        // Collide with player; items cleared by an upgrade are only removed
+                        if (!mItems[i].Dead() && mItems[i].hitbox.Intersects(mPlayer.hitbox))
                         {
                             tScore++;
                             mItems[i].SetDead();
@@ -336,8 +336,8 @@ namespace GalreZo
                         if (!mEnemies[i].Dead())
                             mEnemies[i].Update(deltaTime, mPlayer.mPosition);
 
-                        // Collide with player
-                        if (mEnemies[i].hitbox.Intersects(mPlayer.hitbox))
+                        // Collide with player; enemies cleared by an upgrade are only removed
+                        if (!mEnemies[i].Dead() && mEnemies[i].hitbox.Intersects(mPlayer.hitbox))
                         {
                             // A collision costs power and also destroys the enemy, which then
                             // gives its points on removal.
@@ -355,22 +355,17 @@ namespace GalreZo
                         int bulletCount = mPlayer.mBullets.Count;
                         for (int j = 0; j < bulletCount; j++)
                         {
-                            // A bullet hitting twice in one frame could count twice; it is marked
-                            // dead only after damage is applied.
-                            if (mEnemies[i].Collide(mPlayer.mBullets[j].hitbox))
+                            // A bullet that already hit this frame is dead and hits nothing else.
+                            if (!mPlayer.mBullets[j].Dead() && mEnemies[i].Collide(mPlayer.mBullets[j].hitbox))
                             {
                                 mEnemies[i].mHP -= mPlayer.mBullets[j].tDmgBullet;
 
                                 mPlayer.mEmitter.SpawnMuch(3, mEnemies[i].mPosition);
 
-                                // A new instance per hit lets hits overlap and plays them at half
-                                // volume, unless the game is muted.
+                                // Each hit plays on a pooled voice, so hits overlap, at half volume,
+                                // unless the game is muted.
                                 if (!Config.mMuted)
-                                {
-                                    SoundEffectInstance newSfx = Assets.sfxHit.CreateInstance();
-                                    newSfx.Volume = 0.5f;
-                                    newSfx.Play();
-                                }
+                                    Assets.sfxHit.Play(0.5f, 0f, 0f);
 
                                 if (mEnemies[i].mHP <= 0.0f)
                                 {

@@ -7,15 +7,15 @@ namespace GalreZo.Tests
 {
     public class DropTests : GameTest
     {
-        /// <summary>Lands holding one key, as InGame runs the stage; returns the landing x.</summary>
-        private static float Land(Keys key)
+        /// <summary>Lands steering toward x, as InGame runs the stage; returns the landing x.</summary>
+        private static float Land(float target)
         {
             MHelp.random = new Random(3);
             var drop = new StateDrop();
             drop.Initialize();
             for (int frame = 0; frame < 60 * 30 && drop.mGo == States.GoState.None; frame++)
             {
-                Press(key);
+                Press(Field<Vector2>(drop, "mPosition").X > target ? Keys.Left : Keys.Right);
                 if (drop.TransitionActive())
                     drop.transition.Update(Dt);
                 else
@@ -27,17 +27,20 @@ namespace GalreZo.Tests
 
         private static float Bonus(float x)
         {
-            return x < 250 || x > 536 ? 0 : (float)Math.Round(5000 * (1 - Math.Abs(400 - x) / 130), 0);
+            return x < 250 || x > 536 ? 0 : (float)Math.Round(5000 * Math.Max(0, 1 - Math.Abs(400 - x) / 130), 0);
         }
 
         [Fact]
         public void TheParachuteIsSteeredAgainstTheWindAndTheLandingScored()
         {
-            float left = Land(Keys.Left);
+            float left = Land(0);
             Assert.Equal(Bonus(left), Config.mLanding);
-            float right = Land(Keys.Right);
+            float right = Land(800);
             Assert.Equal(Bonus(right), Config.mLanding);
             Assert.True(right > left);
+            float edge = Land(260);
+            Assert.InRange(edge, 250, 269);
+            Assert.Equal(0, Config.mLanding);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace GalreZo
 
         public void Draw(SpriteBatch sb)
         {
-            sb.Draw(mSprite, Vector2.Zero, new Rectangle?(mFrame), Color.White);
+            sb.Draw(mSprite, Vector2.Zero, mFrame, Color.White);
         }
     }
 }

@@ -32,17 +32,17 @@ namespace GalreZo
 
         public static Vector2 GetLeftString(SpriteFont font, string text, Vector2 position)
         {
-            return new Vector2(position.X, position.Y - (float)(font.MeasureString(text).Y / 2));
+            return new Vector2(position.X, position.Y - (font.MeasureString(text).Y / 2));
         }
 
         public static Vector2 GetCenteredString(SpriteFont font, string text, Vector2 position)
         {
-            return new Vector2(position.X - (font.MeasureString(text).X / 2), position.Y - (float)(font.MeasureString(text).Y / 2));
+            return new Vector2(position.X - (font.MeasureString(text).X / 2), position.Y - (font.MeasureString(text).Y / 2));
         }
 
         public static Vector2 GetRightString(SpriteFont font, string text, Vector2 position)
         {
-            return new Vector2(position.X - (float)(font.MeasureString(text).X), position.Y - (float)(font.MeasureString(text).Y / 2));
+            return new Vector2(position.X - font.MeasureString(text).X, position.Y - (font.MeasureString(text).Y / 2));
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace GalreZo
         }
         public void Update(float deltaTime)
         {
-            mPosition += (mDirection * (float)mSpeed) * deltaTime;
+            mPosition += mDirection * mSpeed * deltaTime;
 
             #region TTL -> Alpha
             mTtl -= deltaTime;

@@ -148,7 +148,7 @@ namespace GalreZo
                             // Score falls linearly with distance from 400, reaching 0 at 130
                             // pixels; e.g. x = 465 gives 1 - 65/130 = 0.5, so 2500 points. A
                             // success farther out than that scores 0.
-                            float m = mFail ? 0 : Math.Max(0, (1.0f - ((float)Math.Abs(400 - mPosition.X) / 130)));
+                            float m = mFail ? 0 : Math.Max(0, (1.0f - (Math.Abs(400 - mPosition.X) / 130)));
                             Config.mLanding = (float)Math.Round(5000 * m, 0);
                         }
                         break;

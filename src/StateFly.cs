@@ -515,7 +515,7 @@ namespace GalreZo
             // Both the source rectangle and the draw position move down by the empty part, so the
             // fill rises from the bottom of the 78-pixel battery.
             sb.Draw(Assets.batteryF, new Vector2(714, 279 + (78 - (int)(78.0f * heightModifier))),
-                new Rectangle?(new Rectangle(0, 78 - (int)(78.0f * heightModifier), 54, (int)(78.0f * heightModifier))), Color.White);
+                new Rectangle(0, 78 - (int)(78.0f * heightModifier), 54, (int)(78.0f * heightModifier)), Color.White);
             sb.Draw(Assets.batteryE, new Vector2(710, 258), Color.White);
 
             sb.DrawString(Assets.font_normal, (Math.Round(mPlayer.mHP, 0)).ToString() + "%",
@@ -672,7 +672,7 @@ namespace GalreZo
             mHelp.SetAlpha(tAlpha1);
 
             sb.DrawString(Assets.font_semi, "Avoid", new Vector2(300, 170), Color.White * tAlpha2);
-            sb.Draw(Assets.eBird, new Vector2(410, 166), new Rectangle?(new Rectangle(0, 0, 34, 36)), Color.White * tAlpha2);
+            sb.Draw(Assets.eBird, new Vector2(410, 166), new Rectangle(0, 0, 34, 36), Color.White * tAlpha2);
 
             sb.DrawString(Assets.font_semi, "Collect", new Vector2(290, 216), Color.White * tAlpha2);
             sb.Draw(Assets.cItem[0], new Vector2(410, 206), Color.White * tAlpha2);

@@ -40,7 +40,7 @@ namespace GalreZo
             nodes = new List<Node>();
 
             int offset = 40;
-            Vector2 amounts = new Vector2((float)(Config.mScreenSize.X / offset), (float)(Config.mScreenSize.Y / offset));
+            Vector2 amounts = Config.mScreenSize / offset;
             for (int i = 0; i < amounts.X * amounts.Y; i++)
             {
                 nodes.Add(new Node(amounts.X + amounts.Y, new Rectangle(((int)(i % amounts.X) * offset), ((int)(i / amounts.X) * offset), offset, offset), 1));

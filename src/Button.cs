@@ -72,7 +72,7 @@ namespace GalreZo
             mPosition = mStartPosition;
         }
 
-        public void SetThings(float timer, float offset)
+        public void SetEntrance(float timer, float offset)
         {
             tTimer = timer;
             tOTimer = tTimer;
@@ -80,7 +80,7 @@ namespace GalreZo
             mPosition.X = mStartPosition.X + tOffset;
         }
 
-        public void tUpdate(float deltaTime)
+        public void UpdateEntrance(float deltaTime)
         {
             if (tTimer > 0)
             {

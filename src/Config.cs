@@ -56,8 +56,8 @@ namespace GalreZo
             {
                 // A read-only file would make the writer's create call fail, so the flag is
                 // cleared first.
-                FileInfo delete = new FileInfo("settings.xml");
-                delete.IsReadOnly = false;
+                FileInfo settingsFile = new FileInfo("settings.xml");
+                settingsFile.IsReadOnly = false;
             }
 
             // No Encoding

@@ -93,8 +93,8 @@ namespace GalreZo
                         // Aims straight at the player. If the player stands exactly on the spawn
                         // point the difference is zero and Normalize yields NaN.
                         Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 80;
-                        mList.Add(new Enemy(mSpawnPosition, mSpawnDirection, mSppedMax, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 80;
+                        mList.Add(new Enemy(mSpawnPosition, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn2 -= deltaTime;
@@ -108,13 +108,13 @@ namespace GalreZo
                         Vector2 mSpawnPosition = new Vector2(700 * sSide, MHelp.GenerateRandomNumber(100) - 70);
                         // Aims 20 pixels below the player's position.
                         Vector2 mSpawnDirection = Vector2.Normalize((pPosition + new Vector2(0, 20)) - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 80;
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 80;
                         // The perpendicular of the direction, scaled by 40, offsets the outer
                         // ships sideways. This puts three ships in a line across their path, 40
                         // pixels apart.
-                        mList.Add(new Enemy(mSpawnPosition - new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 40, mSpawnDirection, mSppedMax, ref mBullets));
-                        mList.Add(new Enemy(mSpawnPosition, mSpawnDirection, mSppedMax, ref mBullets));
-                        mList.Add(new Enemy(mSpawnPosition + new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 40, mSpawnDirection, mSppedMax, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition - new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 40, mSpawnDirection, mSpawnSpeed, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition, mSpawnDirection, mSpawnSpeed, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition + new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 40, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn3 -= deltaTime;
@@ -125,12 +125,12 @@ namespace GalreZo
                         #region Space Enemy 3
                         Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
                         Vector2 mSpawnDirection = Vector2.Normalize((pPosition + new Vector2(0, 20)) - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(30) + 40;
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(30) + 40;
                         // This forms a wedge. Two ships sit 20 to each side and one sits 20 ahead
                         // along the direction.
-                        mList.Add(new Enemy(mSpawnPosition - new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 20, mSpawnDirection, mSppedMax, ref mBullets));
-                        mList.Add(new Enemy(mSpawnPosition + mSpawnDirection * 20, mSpawnDirection, mSppedMax, ref mBullets));
-                        mList.Add(new Enemy(mSpawnPosition + new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 20, mSpawnDirection, mSppedMax, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition - new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 20, mSpawnDirection, mSpawnSpeed, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition + mSpawnDirection * 20, mSpawnDirection, mSpawnSpeed, ref mBullets));
+                        mList.Add(new Enemy(mSpawnPosition + new Vector2(-mSpawnDirection.Y, mSpawnDirection.X) * 20, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     #endregion
@@ -149,8 +149,8 @@ namespace GalreZo
                         #region Space Enemy 1
                         Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
                         Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 40;
-                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSppedMax, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 40;
+                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn2 -= deltaTime;
@@ -161,10 +161,8 @@ namespace GalreZo
                         tEnemySpawn2 = (MHelp.GenerateRandomNumber(3) + 5);
 
                         #region Space Enemy 2
-                        // Passed to EnemySpace2 as its only placement value. Its meaning lives in
-                        // that class.
-                        int mOffscreen = MHelp.GenerateRandomNumber(70) + 80;
-                        mList.Add(new EnemySpace2(mOffscreen, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 80;
+                        mList.Add(new EnemySpace2(mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     #endregion
@@ -183,8 +181,8 @@ namespace GalreZo
                         #region Space Enemy 1
                         Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
                         Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 40;
-                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSppedMax, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 40;
+                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn2 -= deltaTime;
@@ -193,8 +191,8 @@ namespace GalreZo
                         tEnemySpawn2 = (MHelp.GenerateRandomNumber(3) + 7);
 
                         #region Space Enemy 2
-                        int mOffscreen = MHelp.GenerateRandomNumber(70) + 80;
-                        mList.Add(new EnemySpace2(mOffscreen, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 80;
+                        mList.Add(new EnemySpace2(mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn3 -= deltaTime;
@@ -202,8 +200,8 @@ namespace GalreZo
                     {
                         tEnemySpawn3 = (MHelp.GenerateRandomNumber(5) + 5);
                         #region Space Enemy 3
-                        int mOffscreen = MHelp.GenerateRandomNumber(70) + 50;
-                        mList.Add(new EnemySpace3(mOffscreen, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 50;
+                        mList.Add(new EnemySpace3(mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     #endregion
@@ -222,8 +220,8 @@ namespace GalreZo
                         #region Space Enemy 1
                         Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
                         Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 40;
-                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSppedMax, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 40;
+                        mList.Add(new EnemySpace1(mSpawnPosition, mSpawnDirection, mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn2 -= deltaTime;
@@ -232,8 +230,8 @@ namespace GalreZo
                         tEnemySpawn2 = (MHelp.GenerateRandomNumber(4) + 4);
 
                         #region Space Enemy 3
-                        int mOffscreen = MHelp.GenerateRandomNumber(70) + 50;
-                        mList.Add(new EnemySpace3(mOffscreen, ref mBullets));
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 50;
+                        mList.Add(new EnemySpace3(mSpawnSpeed, ref mBullets));
                         #endregion
                     }
                     tEnemySpawn3 -= deltaTime;
@@ -246,7 +244,7 @@ namespace GalreZo
                         // position and speed.
                         Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
                         Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSppedMax = MHelp.GenerateRandomNumber(70) + 40;
+                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 40;
                         mList.Add(new EnemySpace4(ref mBullets));
                         #endregion
                     }

@@ -56,15 +56,15 @@ namespace GalreZo
             mRetry.SetSelected(true);
             // Each button starts offset sideways and slides into place; the staggered timers (.2,
             // .35, .5) bring the buttons in one after another.
-            mRetry.SetThings(.2f, 300);
+            mRetry.SetEntrance(.2f, 300);
             mButtons.Add(mRetry);
 
             mMenu = new Button(null, "Menu", new Vector2(690, 260), 160, 26, false); 
-            mMenu.SetThings(.35f, 300);
+            mMenu.SetEntrance(.35f, 300);
             mButtons.Add(mMenu);
 
             mExit = new Button(null, "Quit", new Vector2(690, 300), 160, 26, false); 
-            mExit.SetThings(.5f, 300);
+            mExit.SetEntrance(.5f, 300);
             mButtons.Add(mExit);
 
             mIndex = 0;
@@ -167,7 +167,7 @@ namespace GalreZo
                     }
                     for (int i = 0; i < maxIndex; i++)
                     {
-                        mButtons[i].tUpdate(deltaTime);
+                        mButtons[i].UpdateEntrance(deltaTime);
                         // Selection changes restart every button's animation so only the newly
                         // selected one sways.
                         if (currentIndex != mIndex)

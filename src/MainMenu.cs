@@ -27,15 +27,15 @@ namespace GalreZo
             mButtons.Clear();
             mPlay = new Button(null, "Play", new Vector2(690, 220), 160, 26, false);
             mPlay.SetSelected(true);
-            mPlay.SetThings(.2f, 300);
+            mPlay.SetEntrance(.2f, 300);
             mButtons.Add(mPlay);
 
             mSettings = new Button(null, "Settings", new Vector2(690, 260), 160, 26, false);
-            mSettings.SetThings(.35f, 300);
+            mSettings.SetEntrance(.35f, 300);
             mButtons.Add(mSettings);
 
             mExit = new Button(null, "Quit", new Vector2(690, 300), 160, 26, false);
-            mExit.SetThings(.5f, 300);
+            mExit.SetEntrance(.5f, 300);
             mButtons.Add(mExit);
 
             mIndex = 0;
@@ -88,7 +88,7 @@ namespace GalreZo
 
             for (int i = 0; i < maxIndex; i++)
             {
-                mButtons[i].tUpdate(deltaTime);
+                mButtons[i].UpdateEntrance(deltaTime);
                 if (currentIndex != mIndex)
                 {
                     mButtons[i].Reset();

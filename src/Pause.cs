@@ -37,19 +37,19 @@ namespace GalreZo
 
             mResume = new Button(null, "Resume", new Vector2(170, 170), 210, 26, true); 
             mResume.SetSelected(true);
-            mResume.SetThings(0.3f, 400);
+            mResume.SetEntrance(0.3f, 400);
             mButtons.Add(mResume);
 
             mRetry = new Button(null, "Retry", new Vector2(170, 210), 210, 26, true); ;
-            mRetry.SetThings(0.45f, 400);
+            mRetry.SetEntrance(0.45f, 400);
             mButtons.Add(mRetry);
 
             mExWindows = new Button(null, "Quit", new Vector2(170, 250), 210, 26, true); ;
-            mExWindows.SetThings(0.60f, 400);
+            mExWindows.SetEntrance(0.60f, 400);
             mButtons.Add(mExWindows);
 
             mExMenu = new Button(null, "Menu", new Vector2(170, 290), 210, 26, true); ;
-            mExMenu.SetThings(0.75f, 400);
+            mExMenu.SetEntrance(0.75f, 400);
             mButtons.Add(mExMenu);
 
             // Selection starts on Resume, matching the button marked selected above.
@@ -94,7 +94,7 @@ namespace GalreZo
 
             for (int i = 0; i < tButtonsCount; ++i)
             {
-                mButtons[i].tUpdate(deltaTime);
+                mButtons[i].UpdateEntrance(deltaTime);
                 // Buttons are reset and reselected only on a frame where the selection changed, so
                 // exactly one button is selected afterwards.
                 if (tIndex != mIndex)

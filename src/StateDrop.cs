@@ -13,7 +13,7 @@ namespace GalreZo
     class StateDrop : States
     {
         private Vector2 mOffset;
-        private Vector2 mOffset2;
+        private Vector2 mPlayerOffset;
         private Animation mHelp;
         private Animation mPlayer;
         private Vector2 mPosition;
@@ -40,7 +40,7 @@ namespace GalreZo
             // Background starts 960 pixels down (400 * 2.4) and scrolls up at 120 pixels per
             // second, so it settles at 0 after 8 seconds.
             mOffset = new Vector2(0, 400 * 2.4f);
-            mOffset2 = new Vector2(0, 0);
+            mPlayerOffset = new Vector2(0, 0);
             SetUpTransition(true);
             mHelp = new Animation(new Rectangle(0, 0, (int)(30 * 2f), 30), 0.2f, 2);
             mTimer = 3.0f;
@@ -121,13 +121,13 @@ namespace GalreZo
                         // The player only starts descending once the background has finished
                         // scrolling.
                         if (mOffset.Y == 0)
-                            mOffset2.Y += 60 * 2f * deltaTime;
+                            mPlayerOffset.Y += 60 * 2f * deltaTime;
 
                         // Landing is reached at 194 pixels of descent; the landing counts as
                         // failed outside x 250 to 536.
-                        if (mOffset2.Y > (97 * 2))
+                        if (mPlayerOffset.Y > (97 * 2))
                         {
-                            mOffset2.Y = 97 * 2;
+                            mPlayerOffset.Y = 97 * 2;
                             mTimer = 2.0f;
                             mPhase = Phases.Outro;
                             mFail = (mPosition.X < 250 || mPosition.X > 536);
@@ -195,7 +195,7 @@ namespace GalreZo
 
             // A failed landing hides the player sprite.
             if (!mFail)
-                mPlayer.Draw(sb, Assets.pDropper, mPosition + mOffset2, 0);
+                mPlayer.Draw(sb, Assets.pDropper, mPosition + mPlayerOffset, 0);
 
             switch(mPhase)
             {

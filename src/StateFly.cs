@@ -45,13 +45,13 @@ namespace GalreZo
         EnemySpawner mSpawn;
 
         // Outro
-        Animation mPlayer2;
-        float tSpeed2;
+        Animation mDropper;
+        float tDropperSpeed;
         /// <summary>
-        /// Outro position of the second sprite, seeded from the player's position when power runs
+        /// Outro position of the parachute, seeded from the player's position when power runs
         /// out.
         /// </summary>
-        Vector2 tPosition;
+        Vector2 tDropperPosition;
 
         // Score
         float tScore;
@@ -96,8 +96,8 @@ namespace GalreZo
             // Outro speeds, reset here because the outro changes them every frame.
             tSpeed = -10.0f;
 
-            tPosition = Vector2.Zero;
-            tSpeed2 = -6.0f;
+            tDropperPosition = Vector2.Zero;
+            tDropperSpeed = -6.0f;
 
             tScore = 0.0f;
             tTotalScore = 0.0f;
@@ -115,7 +115,7 @@ namespace GalreZo
 
             mBG.Initialize(Assets.bgSky[0], 600);
             mPlayer = new Player(Assets.pBalloon, new Vector2(400, 312));
-            mPlayer2 = new Animation(new Rectangle(0, 0, 36, 46), 0.0f, 0);
+            mDropper = new Animation(new Rectangle(0, 0, 36, 46), 0.0f, 0);
 
             // Clear lists
             mItems.Clear();
@@ -408,8 +408,8 @@ namespace GalreZo
                         mPlayer.ClearBullets();
                         mPlayer.ClearParticles();
 
-                        // The second sprite starts at the point where power ran out.
-                        tPosition = mPlayer.mPosition;
+                        // The parachute starts at the point where power ran out.
+                        tDropperPosition = mPlayer.mPosition;
                     }
 
                     break;
@@ -427,8 +427,8 @@ namespace GalreZo
                     mPlayer.AlterRotation(-2.0f * deltaTime);
                     tSpeed += 20.0f * deltaTime;
 
-                    tSpeed2 += 25.0f * deltaTime;
-                    tPosition += new Vector2(0, tSpeed2);
+                    tDropperSpeed += 25.0f * deltaTime;
+                    tDropperPosition += new Vector2(0, tDropperSpeed);
 
                     mPlayer.AlterPosition(new Vector2(0, tSpeed));
 
@@ -551,7 +551,7 @@ namespace GalreZo
                     break;
 
                 case Phases.Outro:
-                    mPlayer2.Draw(sb, Assets.pDropper, tPosition, 0.0f);
+                    mDropper.Draw(sb, Assets.pDropper, tDropperPosition, 0.0f);
                     break;
             }
 

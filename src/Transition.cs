@@ -73,13 +73,13 @@ namespace GalreZo
         public void Update(float deltaTime)
         {
             // Appear clears tiles to 0; Fade blacks them out to 1.
-            float _aTO = state == TransitionState.Appear ? 0 : 1;
+            float targetAlpha = state == TransitionState.Appear ? 0 : 1;
             for (int i = 0; i < nodes.Count; i++)
             {
-                if (nodes[i].alpha != _aTO && nodes[i].index <= mTimer)
+                if (nodes[i].alpha != targetAlpha && nodes[i].index <= mTimer)
                 {
                     Node newNode = nodes[i];
-                    newNode.alpha = _aTO;
+                    newNode.alpha = targetAlpha;
                     nodes[i] = newNode;
                 }
             }

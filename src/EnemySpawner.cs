@@ -240,11 +240,6 @@ namespace GalreZo
                         tEnemySpawn3 = (MHelp.GenerateRandomNumber(4) + 10);
 
                         #region Space Enemy 4
-                        // These values are computed but never passed. EnemySpace4 picks its own
-                        // position and speed.
-                        Vector2 mSpawnPosition = new Vector2(MHelp.GenerateRandomNumber(600) + 100, -20);
-                        Vector2 mSpawnDirection = Vector2.Normalize(pPosition - mSpawnPosition);
-                        int mSpawnSpeed = MHelp.GenerateRandomNumber(70) + 40;
                         mList.Add(new EnemySpace4(ref mBullets));
                         #endregion
                     }

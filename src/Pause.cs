@@ -40,15 +40,15 @@ namespace GalreZo
             mResume.SetEntrance(0.3f, 400);
             mButtons.Add(mResume);
 
-            mRetry = new Button(null, "Retry", new Vector2(170, 210), 210, 26, true); ;
+            mRetry = new Button(null, "Retry", new Vector2(170, 210), 210, 26, true);
             mRetry.SetEntrance(0.45f, 400);
             mButtons.Add(mRetry);
 
-            mExWindows = new Button(null, "Quit", new Vector2(170, 250), 210, 26, true); ;
+            mExWindows = new Button(null, "Quit", new Vector2(170, 250), 210, 26, true);
             mExWindows.SetEntrance(0.60f, 400);
             mButtons.Add(mExWindows);
 
-            mExMenu = new Button(null, "Menu", new Vector2(170, 290), 210, 26, true); ;
+            mExMenu = new Button(null, "Menu", new Vector2(170, 290), 210, 26, true);
             mExMenu.SetEntrance(0.75f, 400);
             mButtons.Add(mExMenu);
 

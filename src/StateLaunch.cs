@@ -54,8 +54,7 @@ namespace GalreZo
             tAlpha1 = 0.01f;
             tAlpha2 = 0;
 
-            Rectangle r = new Rectangle(0, 0, 36, 48);
-            mShipAnimation = new Animation(r, 0, 0);
+            mShipAnimation = new Animation(new Rectangle(0, 0, 36, 48), 0, 0);
             mShipPosition = new Vector2(400, 312);
             mOffset = Vector2.Zero;
 

@@ -27,8 +27,8 @@ namespace GalreZo
         #endregion
 
         #region Sprites - BG
-        public static Texture2D[] bgSky = new Texture2D[4];
-        public static Texture2D[] bgTransition = new Texture2D[3];
+        public static Texture2D[] bgSky = new Texture2D[Config.mLevels];
+        public static Texture2D[] bgTransition = new Texture2D[Config.mLevels - 1];
         public static Texture2D bgMenu, menuPointer;
         public static Texture2D bgLaunch, bgLaunchUpper, bgDrop, bgDropUpper;
         #endregion
@@ -48,9 +48,9 @@ namespace GalreZo
         #endregion
 
         #region Sprites - Collectables & Upgrades
-        public static Texture2D[] cItem = new Texture2D[4];
+        public static Texture2D[] cItem = new Texture2D[Config.mLevels];
         public static Texture2D batteryE, batteryF;
-        public static Texture2D[] upgradeBar = new Texture2D[3], upgradeBlock = new Texture2D[3];
+        public static Texture2D[] upgradeBar = new Texture2D[Config.mLevels - 1], upgradeBlock = new Texture2D[Config.mLevels - 1];
         public static Texture2D hudBars;
         #endregion
 
@@ -100,8 +100,7 @@ namespace GalreZo
                 bgSky[i] = content.Load<Texture2D>("Textures/BG/bgSky" + (i + 1));
                 cItem[i] = content.Load<Texture2D>("Textures/STUFF/Collectable" + (i));
             }
-            // There is one transition and upgrade tier fewer than levels. The arrays are fixed at
-            // 3 to match mLevels = 4.
+            // There is one transition and upgrade tier fewer than levels.
             for (int i = 0; i < Config.mLevels - 1; i++)
             {
                 bgTransition[i] = content.Load<Texture2D>("Textures/BG/bgTransition" + i);

@@ -20,9 +20,6 @@ namespace GalreZo
         #region Engine Things
         public static bool mFocus = true;
         public static bool mExit = false;
-        /// <summary>
-        /// Matches the 800 by 480 bounds hard-coded in EnemySpace4.OutOfBorders.
-        /// </summary>
         public static Vector2 mScreenSize = new Vector2(800, 480);
         #endregion
 
@@ -32,9 +29,8 @@ namespace GalreZo
         public static float mSfxVolume = 0.2f;
         public static bool mMuted = false;
         /// <summary>
-        /// Sizes the asset loops. bgSky and cItem hold 4 entries, and bgTransition, upgradeBar and
-        /// upgradeBlock hold mLevels - 1, which is 3. Raising this without resizing those arrays
-        /// throws IndexOutOfRangeException.
+        /// Sizes the asset arrays and loops: bgSky and cItem hold one entry per level, and
+        /// bgTransition, upgradeBar and upgradeBlock one fewer.
         /// </summary>
         public static int mLevels = 4;
         public static float mLevel = 0;

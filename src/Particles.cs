@@ -95,7 +95,7 @@ namespace GalreZo
             #endregion
 
             #region Spawn
-            mParticles.Add(new Particle(mColors[mIndex % 2], position, MHelp.DegreeToVector2(direction + 180), 40 + speed, ttl));
+            mParticles.Add(new Particle(mColors[mIndex % mColors.Length], position, MHelp.DegreeToVector2(direction + 180), 40 + speed, ttl));
             #endregion
         }
         public void SpawnMuch(int amount, Vector2 position)
@@ -110,7 +110,7 @@ namespace GalreZo
                 #endregion
 
                 #region Spawn
-                mParticles.Add(new Particle(mColors[mIndex % 2], position, MHelp.DegreeToVector2(direction + 180), 40 + speed , ttl));
+                mParticles.Add(new Particle(mColors[mIndex % mColors.Length], position, MHelp.DegreeToVector2(direction + 180), 40 + speed , ttl));
                 #endregion
             }
         }

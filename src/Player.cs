@@ -108,7 +108,7 @@ namespace GalreZo
             //Sum of vectors
             mDirection = Vector2.Zero;
             // mKeys and mDirections line up by index: Left, Up, Right, Down.
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < mKeys.Count; i++)
             {
                 if (InputHandler.KeyDown(mKeys[i]))
                 {

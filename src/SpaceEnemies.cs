@@ -231,7 +231,7 @@ namespace GalreZo
         }
         private bool OutOfBorders()
         {
-            return (mPosition.X < -60) || (mPosition.X > 800 + 60) || (mPosition.Y < -100) || (mPosition.Y > 480 + 60);
+            return (mPosition.X < -60) || (mPosition.X > Config.mScreenSize.X + 60) || (mPosition.Y < -100) || (mPosition.Y > Config.mScreenSize.Y + 60);
         }
         public override void Draw(SpriteBatch sb)
         {

@@ -159,7 +159,7 @@ namespace GalreZo
         private void UpdatePosition(float deltaTime)
         {
             Vector2 direction = Vector2.Zero;
-            for (int i = 0; i < 2; ++i)
+            for (int i = 0; i < mKeys.Count; ++i)
             {
                 if (InputHandler.KeyDown(mKeys[i]))
                     direction += mDirections[i];

@@ -522,7 +522,7 @@ namespace GalreZo
                 new Vector2(726, 370), Color.White);
 
             // Upgrade bar
-            if (tLevel < 3 && !tTransition)
+            if (tLevel < Config.mLevels - 1 && !tTransition)
             {
                 sb.Draw(Assets.upgradeBar[tLevel], new Vector2(40, 130), Color.White);
 

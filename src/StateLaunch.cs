@@ -109,7 +109,7 @@ namespace GalreZo
                         // The first 24 presses give 4 power each (96); after that, each press
                         // gives 1, so power keeps rising past 100 more slowly.
                         mPower += mPresses < 25 ? 4 : 1;
-                        mCurrent = (mCurrent + 1) % 2;
+                        mCurrent = (mCurrent + 1) % mKeys.Count;
                     }
                     if (mTimer <= 0)
                     {

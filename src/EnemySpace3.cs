@@ -26,8 +26,7 @@ namespace GalreZo
             shootinDelayMax = 1.1f;
             shootinDelay = shootinDelayMax;
 
-            // A type of 0 or 1, assuming GenerateRandomNumber(2, -1) yields those two values. Type
-            // 0 aims straight down, type 1 aims at the target.
+            // A type of 0 or 1. Type 0 aims straight down, type 1 aims at the target.
             tType = MHelp.GenerateRandomNumber(2, -1);
             if (tType == 0)
             {
@@ -97,9 +96,9 @@ namespace GalreZo
             if (shootinDelay <= 0)
             {
                 shootinDelay = shootinDelayMax;
-                // Type 1 aims from the target's position toward the ship itself. Whether that
-                // points at the target depends on how Vector2ToDegree and Bullet read the angle.
-                // If position equals mPosition, Normalize gives NaN.
+                // Type 1 takes the angle from the target toward the ship; DegreeToVector2 negates
+                // it, so the bullets fly at the target. If position equals mPosition, Normalize
+                // gives NaN.
                 float dir = tType == 0 ? 270 : MHelp.Vector2ToDegree(Vector2.Normalize(mPosition - position));
                 mBullets.Add(new Bullet(3, mPosition + new Vector2(-16, 20), dir, 0, tDmgBullet, 200));
                 mBullets.Add(new Bullet(3, mPosition + new Vector2(16, 20), dir, 0, tDmgBullet, 200));

@@ -82,8 +82,7 @@ namespace GalreZo
                     if (tEnemySpawn1 <= 0)
                     {
                         // Each timer is re-armed with a random delay. Here that is
-                        // GenerateRandomNumber(2) + 1 seconds, so with a 0-based generator it is 1
-                        // or 2.
+                        // GenerateRandomNumber(2) + 1 seconds, so 1 or 2.
                         tEnemySpawn1 = (MHelp.GenerateRandomNumber(2) + 1);
 
                         #region Space Enemy 1
@@ -157,7 +156,7 @@ namespace GalreZo
                     if (tEnemySpawn2 <= 0)
                     {
                         // Later levels lengthen the gap for kind 2, with 5 to 7 seconds here and 7
-                        // to 9 in level 2, while kind 1 keeps its 1 to 2 seconds.
+                        // to 9 in level 2.
                         tEnemySpawn2 = (MHelp.GenerateRandomNumber(3) + 5);
 
                         #region Space Enemy 2

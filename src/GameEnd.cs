@@ -90,8 +90,7 @@ namespace GalreZo
 
         private int CalculateScore()
         {
-            // If Config.mModifier is an integer field, this division is integer division, so 150
-            // presses gives 1 + 1 = 2, not 2.5.
+            // Config.mModifier is a float, so 150 presses gives 1 + 1.5 = 2.5.
             mFinalModifier = 1 + Config.mModifier / 100;
             mFinalPower = Config.mPower * 50;
             // The item bonus grows with the level reached, e.g. 3 items at mLevel 1: 600 * 1.5 =

@@ -89,8 +89,8 @@ namespace GalreZo
             // half-circle, while SpawnMuch uses the full 360.
             float direction = MHelp.GenerateRandomNumber(180);
             int speed = MHelp.GenerateRandomNumber(100);
-            // Lifetime runs from (0+10)/100 = 0.1 s up to (39+10)/100 = 0.49 s, assuming a 0-based
-            // generator. Speed is 40 plus 0 to 99.
+            // Lifetime runs from (0+10)/100 = 0.1 s up to (39+10)/100 = 0.49 s. Speed is 40 plus 0
+            // to 99.
             float ttl = (MHelp.GenerateRandomNumber(40) + 10) / 100.0f;
             #endregion
 

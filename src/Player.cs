@@ -44,7 +44,7 @@ namespace GalreZo
             shootinDelay = 0;
             shootinDelayMax = new float[]{0f, 0.2f, 0.1f, 0.1f}; //0 static (no attack) 1 default speed 2 fast 3 really fast
 
-            // mBullets belongs to GameObject. Clearing it here assumes it is already allocated.
+            // mBullets belongs to GameObject, which creates it empty.
             mBullets.Clear();
 
             Rectangle size = new Rectangle(0, 0, 36, 48);

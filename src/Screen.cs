@@ -21,8 +21,8 @@ namespace GalreZo
         public virtual void Initialize()
         {
             swapScreen = SwitchTo.None;
-            // A fresh Transition is created on every entry. Whether it starts active depends on
-            // Transition's own defaults.
+            // A fresh Transition is created on every entry; it starts active, so the screen
+            // appears from black.
             transition = new Transition();
         }
         public virtual void DeInitialize() { swapScreen = SwitchTo.None; }

@@ -124,8 +124,7 @@ namespace GalreZo
         public EnemySpace4(ref List<Bullet> bullets)
         {
             #region positions & Speed
-            // X spans 301 to 500 if the generator's range is 0 to 199. Y -50 stays inside the -100
-            // top bound so it is not culled at once.
+            // X spans 301 to 500. Y -50 stays inside the -100 top bound so it is not culled at once.
             mPosition = new Vector2(500 - MHelp.GenerateRandomNumber(200), -50);
             mDirection = new Vector2(0, 1);
             mSpeed = 200;
@@ -210,9 +209,8 @@ namespace GalreZo
             if (shootinDelay <= 0)
             {
                 shootinDelay = shootinDelayMax;
-                // Each spawn point fires three bullets with the values -0.5, 0 and 0.5 mirrored
-                // between the points. Each deals this enemy's bullet damage, with 170 as the final
-                // argument.
+                // Each spawn point fires three bullets down at 170 pixels a second, turning by
+                // -0.5, 0 and 0.5 radians a second, mirrored between the points.
                 mBullets.Add(new Bullet(4, mPosition + tSpawn1, 90 + 180, 0.5f, tDmgBullet, 170));
                 mBullets.Add(new Bullet(4, mPosition + tSpawn1, 90 + 180, 0f, tDmgBullet, 170));
                 mBullets.Add(new Bullet(4, mPosition + tSpawn1, 90 + 180, -0.5f, tDmgBullet, 170));

@@ -463,8 +463,8 @@ namespace GalreZo
         {
             tItemSpawn -= deltaTime;
 
-            // Next item comes after a random 1–4 more seconds, if the helper returns 0..n-1, at x
-            // between 200 and 599, just above the screen.
+            // Next item comes after a random 1–4 more seconds, at x between 200 and 599, just
+            // above the screen.
             if (tItemSpawn <= 0.0f)
             {
                 // Randomize spawn time
